@@ -1,0 +1,1 @@
+-- SQL Server stand-in (not SQL Server): catalog weblog.
