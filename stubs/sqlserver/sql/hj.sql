@@ -65,3 +65,14 @@ SELECT sheet_no, prog_id, subject, sheet_date FROM flowsheet WHERE emp_no = @emp
 
 -- PROC class_other @state
 SELECT code_no, code_name FROM codes WHERE state = @state ORDER BY code_no;
+
+-- PROC JNQquerypage @tbname, @PageCurrent = 1, @PageSize = 10, @FieldShow = '*', @Where = '', @FieldOrder = '', @RecordCount = NULL, @PageCount = NULL
+-- the navigation info (record count, page count, current page), then page @PageCurrent of table @tbname
+SELECT count(*) AS "@RecordCount", (count(*) + @PageSize - 1) / @PageSize AS "@PageCount" FROM {@tbname} WHERE {@Where?1 = 1};
+SELECT @RecordCount AS RecordCount, @PageCount AS PageCount, @PageCurrent AS PageCurrent;
+SELECT {@FieldShow?*} FROM {@tbname} WHERE {@Where?1 = 1} ORDER BY {@FieldOrder?1} LIMIT @PageSize OFFSET max(@PageCurrent - 1, 0) * @PageSize;
+
+-- PROC JFQflowSheetAgency @emp_no, @PageCurrent = 1, @PageSize = 10, @RecordCount = NULL, @PageCount = NULL
+SELECT count(*) AS "@RecordCount", (count(*) + @PageSize - 1) / @PageSize AS "@PageCount" FROM flowsheet WHERE emp_no = @emp_no;
+SELECT @RecordCount AS RecordCount, @PageCount AS PageCount, @PageCurrent AS PageCurrent;
+SELECT sheet_no, prog_id, subject, state, sheet_date FROM flowsheet WHERE emp_no = @emp_no ORDER BY sheet_no LIMIT @PageSize OFFSET max(@PageCurrent - 1, 0) * @PageSize;

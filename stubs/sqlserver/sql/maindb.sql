@@ -9,6 +9,8 @@ INSERT INTO employee VALUES ('E0001', '王小明', '男', 'wang@example.com', 'A
 	('E0002', '李美华', '女', 'li@example.com', 'A', 'F2', 'D200', NULL);
 CREATE TABLE userinfo (login_id varchar(16) PRIMARY KEY COLLATE NOCASE, login_pw nvarchar(50), emp_no char(5), grade varchar(1), phone varchar(20), area_no char(1), state_no varchar(1));
 INSERT INTO userinfo VALUES ('wang', 'pw-wang', 'E0001', '1', '2301', 'N', '1'), ('li', 'pw-li', 'E0002', '2', '2302', 'S', '1');
+-- a table whose name needs quoting
+CREATE TABLE "user's [log]" (log_id integer PRIMARY KEY, login_id varchar(16) NOT NULL, note nvarchar(50));
 
 -- PROC JNQuserinfoproperty @login_id, @login_pw = NULL, @emp_no = NULL, @emp_name = NULL, @grade = NULL, @email = NULL, @phone = NULL, @corp = NULL, @fact = NULL, @dept_no = NULL, @dept_old = NULL, @dept_rs = NULL, @cost_no = NULL, @area_no = NULL, @state_no = NULL, @msg = NULL
 SELECT 'N' AS "@msg";
@@ -26,3 +28,24 @@ SELECT e.dept_no AS "@dept_no", d.cc_name AS "@cc_name", d.ke_name AS "@ke_name"
 -- PROC JNEupdatepassword @login_id, @login_pw, @msg = NULL
 UPDATE userinfo SET login_pw = @login_pw WHERE login_id = @login_id;
 SELECT CASE WHEN @rowcount > 0 THEN 'Y' ELSE 'N' END AS "@msg";
+
+-- PROC JNQTableLayout @cmd
+-- @cmd is the catalog query of autoprogram.cmdTableLayout or cmdTableLayoutALL: the columns of the
+-- table in its object_id('...') come back under the column names of its select list
+DROP TABLE IF EXISTS temp.layout;
+CREATE TEMP TABLE layout AS SELECT cid + 1 AS colid, name, pk, "notnull", dflt_value,
+	lower(CASE WHEN instr(type, '(') > 0 THEN substr(type, 1, instr(type, '(') - 1) ELSE type END) AS coltype,
+	CASE WHEN instr(type, '(') > 0 THEN CAST(substr(type, instr(type, '(') + 1) AS int) WHEN type LIKE '%int%' THEN 10 WHEN type = 'datetime' THEN 23 END AS length
+	FROM pragma_table_info(objectpart(@cmd, 3), CASE WHEN objectpart(@cmd, 1) = 'maindb' COLLATE NOCASE THEN 'main' ELSE objectpart(@cmd, 1) END);
+IF (instr(@cmd, 'col_Sn') > 0) SELECT colid AS col_Sn, name AS col_Name, CASE WHEN pk > 0 THEN '√' ELSE '' END AS col_PK, coltype AS col_Type, length AS col_Length,
+	CASE WHEN "notnull" = 0 AND pk = 0 THEN '√' ELSE '' END AS col_AllowNull FROM layout ORDER BY colid;
+IF (instr(@cmd, 'col_Sn') = 0) SELECT colid, name AS colname, CASE WHEN pk > 0 AND coltype = 'integer' THEN '√' ELSE '' END AS isidentity, CASE WHEN pk > 0 THEN '√' ELSE '' END AS isPK,
+	coltype, CASE WHEN coltype LIKE 'n%char' THEN 2 * length WHEN coltype LIKE '%int%' THEN 4 WHEN coltype = 'datetime' THEN 8 ELSE length END AS bitsize, length, 0 AS scale,
+	CASE WHEN "notnull" = 0 AND pk = 0 THEN '√' ELSE '' END AS isnullable, ifnull(dflt_value, '') AS defaultvalue, '' AS coldescription FROM layout ORDER BY colid;
+
+-- PROC JNQdatabaselist
+SELECT CASE name WHEN 'main' THEN 'maindb' ELSE name END AS name FROM pragma_database_list WHERE name <> 'temp' ORDER BY 1;
+
+-- PROC JNQtablelist @dbname
+SELECT name FROM pragma_table_list WHERE schema = CASE WHEN @dbname = 'maindb' COLLATE NOCASE THEN 'main' ELSE @dbname END COLLATE NOCASE
+	AND type = 'table' AND name NOT LIKE 'sqlite%' ORDER BY name;
