@@ -1,6 +1,7 @@
 using System.Data;
 using System.Linq;
 using Xunit;
+using static netofficeCL.Tests.StandIn;
 
 namespace netofficeCL.Tests
 {
@@ -8,8 +9,6 @@ namespace netofficeCL.Tests
 	[Collection("sqlserver")]
 	public class ListTests
 	{
-		static string[] Column(DataTable dt, string name) => dt.Rows.Cast<DataRow>().Select(r => r[name].ToString()).ToArray();
-
 		[Fact]
 		public void MenuPropertyAndLicence()
 		{

@@ -2,6 +2,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Xunit;
+using static netofficeCL.Tests.StandIn;
 
 namespace netofficeCL.Tests
 {
@@ -9,8 +10,6 @@ namespace netofficeCL.Tests
 	[Collection("sqlserver")]
 	public class PeopleTests
 	{
-		static string[] Column(DataTable dt, string name) => dt.Rows.Cast<DataRow>().Select(r => r[name].ToString()).ToArray();
-
 		[Fact]
 		public void UserProfileIsReadAndMissingLoginGivesN()
 		{

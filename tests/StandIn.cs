@@ -31,6 +31,9 @@ namespace netofficeCL.Tests
 			process.StandardOutput.ReadLine();
 		}
 
+		/// <summary>The values of one column of a table, as text.</summary>
+		public static string[] Column(System.Data.DataTable dt, string name) => dt.Rows.Cast<System.Data.DataRow>().Select(r => r[name].ToString()).ToArray();
+
 		public void Dispose()
 		{
 			if (process != null) process.Kill();
