@@ -161,7 +161,7 @@ static class Program
 			foreach (var set in result.Sets)
 			{
 				var types = set.Columns.Select((c, i) => ColumnType(set.Rows.Select(row => row[i]))).ToArray();
-				Token(w, 0x81, null, t =>
+				Token(w, 0x81, t =>
 				{
 					t.Write((ushort)set.Columns.Length);
 					for (int i = 0; i < types.Length; i++)
@@ -171,7 +171,7 @@ static class Program
 						t.Write(types[i]);
 						t.Write(BVarChar(set.Columns[i]));
 					}
-				});
+				}, false);
 				foreach (var row in set.Rows)
 				{
 					w.Write((byte)0xD1);
@@ -289,16 +289,14 @@ static class Program
 
 	static byte[] Prefixed(byte[] b, int length = -1) => new[] { (byte)(length < 0 ? b.Length : length) }.Concat(b).ToArray();
 
-	// a token whose body follows a two-byte length
-	static void Token(BinaryWriter w, byte token, Action<BinaryWriter> body) => Token(w, token, (ushort?)0, body);
-
-	static void Token(BinaryWriter w, byte token, ushort? sized, Action<BinaryWriter> body)
+	// a token, its body after a two-byte length unless sized is false
+	static void Token(BinaryWriter w, byte token, Action<BinaryWriter> body, bool sized = true)
 	{
 		var t = new BinaryWriter(new MemoryStream());
 		body(t);
 		var b = ((MemoryStream)t.BaseStream).ToArray();
 		w.Write(token);
-		if (sized != null) w.Write((ushort)b.Length);
+		if (sized) w.Write((ushort)b.Length);
 		w.Write(b);
 	}
 
