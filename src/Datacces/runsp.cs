@@ -61,7 +61,6 @@ namespace Datacces
 				SqlCommand cmd = CreateCommand(conn, procName, prams);
 				conn.Open();
 				cmd.ExecuteNonQuery();
-				cmd.Parameters.Clear();
 			}
 		}
 
@@ -75,7 +74,6 @@ namespace Datacces
 				SqlCommand cmd = CreateCommand(conn, procName, prams);
 				DataSet ds = new DataSet();
 				new SqlDataAdapter(cmd).Fill(ds);
-				cmd.Parameters.Clear();
 				dt = ds.Tables[index];
 				ds.Tables.Remove(dt);
 			}
