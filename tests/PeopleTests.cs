@@ -86,6 +86,7 @@ namespace netofficeCL.Tests
 			e.Dept_no = "D200";
 			Assert.Equal(new[] { "E0003", "E0002" }, Column(e.getfwmanager(), "emp_no"));
 			Assert.Equal(new[] { "E0001", "E0002", "E0003" }, Column(e.getfwmanagerforDDL3("D100", "D200", ""), "emp_no"));
+			Assert.Equal(new[] { "E0001", "E0002", "E0003" }, Column(e.getfwmanagerforDDL3("D100", "D200", ""), "emp_no"));
 			Assert.Equal(new[] { "E0002", "E0003" }, Column(e.getEmpTable(), "emp_no"));
 			Assert.Equal(new[] { "E0002", "E0003" }, Column(e.GetITemployee("1", "2"), "emp_no"));
 			Assert.Empty(e.empContractInfo("E9999").Rows);

@@ -13,6 +13,15 @@ INSERT INTO contract VALUES ('E0001', 'HT2020-01', '定期', '2020-01-01', '2022
 -- flow managers of a department: kind 'M' manager, 'D' deputy
 CREATE TABLE fwmanager (dept_no char(4), emp_no char(5), kind char(1));
 INSERT INTO fwmanager VALUES ('D100', 'E0001', 'M'), ('D200', 'E0003', 'M'), ('D200', 'E0002', 'D');
+-- workflow sheets waiting ('W') for an employee, or done ('D'); more_no marks the sheets of an M job
+CREATE TABLE flowsheet (sheet_no varchar(10) PRIMARY KEY, emp_no char(5), prog_id char(5), more_no char(1), subject nvarchar(50), state char(1), sheet_date datetime);
+INSERT INTO flowsheet VALUES ('F2026001', 'E0003', 'B1101', NULL, '华新纺织订单审核', 'W', '2026-11-02'), ('F2026002', 'E0003', 'B1102', NULL, '大同贸易出货审核', 'W', '2026-11-03'),
+	('F2026003', 'E0003', 'A1102', 'M', '合同续签', 'W', '2026-11-04'), ('F2026004', 'E0003', 'A1102', 'M', '合同变更', 'W', '2026-11-05'),
+	('F2026005', 'E0003', 'B1101', NULL, 'Acme 订单审核', 'D', '2026-10-20'), ('F2026006', 'E0001', 'A1101', NULL, '资料更正', 'W', '2026-11-06');
+-- code lists: state '2' account subjects, '3' units, '4' payment types, '5' currencies
+CREATE TABLE codes (state char(1), code_no varchar(10), code_name nvarchar(30));
+INSERT INTO codes VALUES ('2', '1001', '库存现金'), ('2', '1002', '银行存款'), ('2', '1122', '应收账款'), ('3', 'KG', '公斤'), ('3', 'M', '米'), ('3', 'PCS', '件'),
+	('4', 'TT', '电汇'), ('4', 'LC', '信用证'), ('5', 'CNY', '人民币'), ('5', 'USD', '美元'), ('5', 'EUR', '欧元');
 
 -- PROC class_empinfo @user_id, @emp_no = NULL, @emp_name = NULL, @emp_sex = NULL, @dept_no = NULL, @cost_no = NULL, @email = NULL, @msg = NULL
 SELECT 'N' AS "@msg";
@@ -46,16 +55,6 @@ SELECT f.emp_no, e.emp_name, f.kind FROM fwmanager f JOIN empinfo e ON e.emp_no 
 -- PROC JNQdept3forDDL @dept1, @dept2 = NULL, @dept3 = NULL
 SELECT f.emp_no, e.emp_name, f.dept_no FROM fwmanager f JOIN empinfo e ON e.emp_no = f.emp_no
 	WHERE f.dept_no IN (@dept1, @dept2, @dept3) ORDER BY f.dept_no, f.emp_no;
-
--- workflow sheets waiting ('W') for an employee, or done ('D'); more_no marks the sheets of an M job
-CREATE TABLE flowsheet (sheet_no varchar(10) PRIMARY KEY, emp_no char(5), prog_id char(5), more_no char(1), subject nvarchar(50), state char(1), sheet_date datetime);
-INSERT INTO flowsheet VALUES ('F2026001', 'E0003', 'B1101', NULL, '华新纺织订单审核', 'W', '2026-11-02'), ('F2026002', 'E0003', 'B1102', NULL, '大同贸易出货审核', 'W', '2026-11-03'),
-	('F2026003', 'E0003', 'A1102', 'M', '合同续签', 'W', '2026-11-04'), ('F2026004', 'E0003', 'A1102', 'M', '合同变更', 'W', '2026-11-05'),
-	('F2026005', 'E0003', 'B1101', NULL, 'Acme 订单审核', 'D', '2026-10-20'), ('F2026006', 'E0001', 'A1101', NULL, '资料更正', 'W', '2026-11-06');
--- code lists: state '2' account subjects, '3' units, '4' payment types, '5' currencies
-CREATE TABLE codes (state char(1), code_no varchar(10), code_name nvarchar(30));
-INSERT INTO codes VALUES ('2', '1001', '库存现金'), ('2', '1002', '银行存款'), ('2', '1122', '应收账款'), ('3', 'KG', '公斤'), ('3', 'M', '米'), ('3', 'PCS', '件'),
-	('4', 'TT', '电汇'), ('4', 'LC', '信用证'), ('5', 'CNY', '人民币'), ('5', 'USD', '美元'), ('5', 'EUR', '欧元');
 
 -- PROC JFQflowSheet @emp_no
 SELECT sheet_no, prog_id, subject, sheet_date FROM flowsheet WHERE emp_no = @emp_no AND state = 'W' AND ifnull(more_no, '') = '' ORDER BY sheet_no;
