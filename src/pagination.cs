@@ -227,12 +227,13 @@ namespace netofficeCL
 										   GetData.CreateInParam("@FieldShow", SqlDbType.NVarChar, 1000, this.fieldshow), 
 										   GetData.CreateInParam("@Where", SqlDbType.NVarChar, 1000, this.where), 
 										   GetData.CreateInParam("@FieldOrder", SqlDbType.NVarChar, 1000, this.fieldorder), 
+										   GetData.CreateOutParam("@RecordCount", SqlDbType.Int, 4), 
 										   GetData.CreateOutParam("@PageCount", SqlDbType.Int, 4) 
 									   };
 
 				System.Data.DataTable dt = new System.Data.DataTable();
-				GetData.dtCreate("dbo.JNQpagination", prams, ref dt);
-				this.PageCount = Convert.ToInt32(prams[7].Value.ToString());
+				GetData.dtCreate("dbo.JNQpagination", prams, ref dt, 1);
+				this.PageCount = Convert.ToInt32(prams[8].Value.ToString());
 
 				return dt;
 			}
@@ -355,7 +356,7 @@ namespace netofficeCL
 				strNav.AppendLine("<td style=\"width:40px;\"><a " + css + " href=\"javascript:__doPostBack('" + "PageNavigation" + "','" + previouspage + "')\">上一页</a></td>"); 
 			}
 
-			if (PageCurrent == PageCount)
+			if (PageCurrent >= PageCount)
 			{
 				strNav.AppendLine("<td style=\"width:40px;\"><a>下一页</a></td>"); 
 				strNav.AppendLine("<td style=\"width:40px;\"><a>尾页</a></td>"); 

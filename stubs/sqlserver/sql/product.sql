@@ -73,10 +73,10 @@ SELECT item_value, item_text FROM autolist WHERE boxid = @boxid AND (item_value 
 SELECT sheet_no, cust_name, prod_no FROM sheet WHERE table_name = @boxid AND dept_no = @dept_no AND sheet_no LIKE ifnull(@searchwhere, '') || '%'
 	AND sheet_no > ifnull(@sheet_no, '') ORDER BY sheet_no;
 
--- PROC JNQpagination @dbname, @tbname, @PageCurrent = 1, @PageSize = 10, @FieldShow = '*', @Where = '', @FieldOrder = '', @RecordCount = -1, @PageCount = NULL
--- page @PageCurrent of table @tbname of catalog @dbname; sent @RecordCount (it arrives null) asks for
--- the navigation info (record count, page count, current page) as a result set before the page
+-- PROC JNQpagination @dbname, @tbname, @PageCurrent = 1, @PageSize = 10, @FieldShow = '*', @Where = '', @FieldOrder = '', @RecordCount, @PageCount = NULL
+-- page @PageCurrent of table @tbname of catalog @dbname, after the navigation info (record count,
+-- page count, current page) as a result set of its own
 SELECT count(*) AS "@total" FROM {@dbname?main}.{@tbname} WHERE {@Where?1 = 1};
-IF (@RecordCount IS NULL) SELECT @total AS RecordCount, (@total + @PageSize - 1) / @PageSize AS PageCount, @PageCurrent AS PageCurrent;
+SELECT @total AS RecordCount, (@total + @PageSize - 1) / @PageSize AS PageCount, @PageCurrent AS PageCurrent;
 SELECT @total AS "@RecordCount", (@total + @PageSize - 1) / @PageSize AS "@PageCount";
 SELECT {@FieldShow?*} FROM {@dbname?main}.{@tbname} WHERE {@Where?1 = 1} ORDER BY {@FieldOrder?1} LIMIT @PageSize OFFSET max(@PageCurrent - 1, 0) * @PageSize;
