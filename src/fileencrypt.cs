@@ -64,15 +64,15 @@ namespace netofficeCL
 		{
 			try
 			{
-				FileStream picfile = new FileStream(picpath, FileMode.Open, FileAccess.Read); 
-				FileStream sourceFilefs = new FileStream(inpath, FileMode.Open, FileAccess.Read);
+				using FileStream picfile = new FileStream(picpath, FileMode.Open, FileAccess.Read); 
+				using FileStream sourceFilefs = new FileStream(inpath, FileMode.Open, FileAccess.Read);
 				//用密钥文件生成密钥和初始化向量
 				byte[] key    = new byte[16]; 
 				byte[] iv     = new byte[8]; 
 				picfile.Read(key, 0, 16);
 				picfile.Read(iv, 0, 8); 
                 
-				FileStream destinationFilefs = new FileStream(outpath, FileMode.Create, FileAccess.Write);
+				using FileStream destinationFilefs = new FileStream(outpath, FileMode.Create, FileAccess.Write);
 				RC2CryptoServiceProvider RC2 = new RC2CryptoServiceProvider();
 
 				BinaryReader Readerfile = new BinaryReader(sourceFilefs); 
@@ -102,15 +102,15 @@ namespace netofficeCL
 		{
 			try 
 			{
-				FileStream picfile = new FileStream(picpath, FileMode.Open, FileAccess.Read); 
-				FileStream sourceFilefs = new FileStream(sourcefilepath, FileMode.Open, FileAccess.Read);
+				using FileStream picfile = new FileStream(picpath, FileMode.Open, FileAccess.Read); 
+				using FileStream sourceFilefs = new FileStream(sourcefilepath, FileMode.Open, FileAccess.Read);
 				//用密钥文件生成密钥和初始化向量
 				byte[] key    = new byte[16]; 
 				byte[] iv     = new byte[8]; 
 				picfile.Read(key, 0, 16);
 				picfile.Read(iv, 0, 8); 
                 
-				FileStream destinationFilefs = new FileStream(destinationfilepath, FileMode.OpenOrCreate, FileAccess.Write);
+				using FileStream destinationFilefs = new FileStream(destinationfilepath, FileMode.OpenOrCreate, FileAccess.Write);
 				destinationFilefs.SetLength(0); 
 				byte[] byteArray    = new byte[100]; 
 				long startPos       = 0; 
@@ -149,11 +149,11 @@ namespace netofficeCL
 			try 
 			{  
 				string inpath     = picpath;
-				FileStream picfile = new FileStream(inpath, FileMode.Open, FileAccess.Read); 
+				using FileStream picfile = new FileStream(inpath, FileMode.Open, FileAccess.Read); 
 				//用Open文件模式从文件中读
 				string sourcefilepath  = xmlpath;
 
-				FileStream sourceFilefs = File.Open(sourcefilepath, FileMode.Open, FileAccess.Read); 
+				using FileStream sourceFilefs = File.Open(sourcefilepath, FileMode.Open, FileAccess.Read); 
 				//用密钥文件生成密钥和初始化向量
 				byte[] key    = new byte[16]; 
 				byte[] iv     = new byte[8]; 
@@ -194,19 +194,15 @@ namespace netofficeCL
 			{
 				iv = System.Text.Encoding.UTF8.GetBytes(strEncrKey.Substring(0,8));
 
-				StreamReader sr = new StreamReader(m_InFilePath, System.Text.Encoding.Default);
-				string StrFile = sr.ReadToEnd();   
-
 				DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
 				
-				Byte[] PasswordByteA = System.Text.Encoding.UTF8.GetBytes(StrFile);
+				Byte[] PasswordByteA = File.ReadAllBytes(m_InFilePath);
 				MemoryStream ms = new MemoryStream();
 				//使用流将内存中的数据写入内存
 				CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateEncryptor(iv, DES_IV), CryptoStreamMode.Write);
 				cs.Write(PasswordByteA, 0, PasswordByteA.Length);
 			 
 				cs.FlushFinalBlock();
-				sr.Close();
 				cs.Close(); //释放流指针
 		 
 				StreamWriter sw = new StreamWriter(m_OutFilePath, false, System.Text.Encoding.UTF8);
@@ -239,7 +235,7 @@ namespace netofficeCL
 			{
 				iv = System.Text.Encoding.UTF8.GetBytes(sDecrKey.Substring(0,8));
 
-				StreamReader sr = new StreamReader(m_InFilePath, System.Text.Encoding.Default);
+				using StreamReader sr = new StreamReader(m_InFilePath, System.Text.Encoding.Default);
 				string StrFile = sr.ReadToEnd();  
 
 				//解密算法
@@ -281,7 +277,7 @@ namespace netofficeCL
 			{
 				iv = System.Text.Encoding.UTF8.GetBytes(sDecrKey.Substring(0,8));
 
-				StreamReader sr = new StreamReader(m_InFilePath,System.Text.Encoding.Default);
+				using StreamReader sr = new StreamReader(m_InFilePath,System.Text.Encoding.Default);
 				string StrFile = sr.ReadToEnd();  
 
 				//解密算法
@@ -295,9 +291,7 @@ namespace netofficeCL
 				sr.Close();
 				cs.Close(); //释放流指针
 
-				StreamWriter sw = new StreamWriter(m_OutFilePath, false, System.Text.Encoding.UTF8);
-				sw.Write(System.Text.Encoding.UTF8.GetString(ms.ToArray()));
-				sw.Close();
+				File.WriteAllBytes(m_OutFilePath, ms.ToArray());
 	
 			}
 			catch(Exception err) 

@@ -43,8 +43,8 @@ namespace netofficeCL
 			{
 				MD5CryptoServiceProvider md5CSP = new  
 					MD5CryptoServiceProvider(); 
-				tempStr=Encoding.ASCII.GetString(md5CSP.ComputeHash 
-					(Encoding.ASCII.GetBytes(strEnc))); 
+				tempStr=BitConverter.ToString(md5CSP.ComputeHash 
+					(Encoding.UTF8.GetBytes(strEnc))).Replace("-", ""); 
 			} 
 			catch (Exception err)
 			{

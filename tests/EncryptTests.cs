@@ -14,7 +14,8 @@ namespace netofficeCL.Tests
 		[Fact]
 		public void StringEncrypt()
 		{
-			Assert.Equal("?\u0001P?<?O????}(?\u007fr", stringencrypt.MD5Encrypt("abc"));
+			Assert.Equal("900150983CD24FB0D6963F7D28E17F72", stringencrypt.MD5Encrypt("abc"));
+			Assert.NotEqual(stringencrypt.MD5Encrypt("王"), stringencrypt.MD5Encrypt("李"));
 			Assert.Throws<ArgumentNullException>(() => stringencrypt.MD5Encrypt(null));
 			string sealedText = stringencrypt.Encrypt(Text, "k3y-8chr");
 			Assert.Matches("^[0-9A-F]+$", sealedText);
@@ -58,9 +59,17 @@ namespace netofficeCL.Tests
 
 			fileencrypt.DesEncryptFile(xml, xml + ".des", "des-key-of-any-length");
 			fileencrypt.DesDecryptFile(xml + ".des", xml + ".txt", "des-key-");
-			Assert.Equal(File.ReadAllText(xml), File.ReadAllText(xml + ".txt"));
+			Assert.Equal(File.ReadAllBytes(xml), File.ReadAllBytes(xml + ".txt"));
+			fileencrypt.DesEncryptFile(key, key + ".des", "des-key-");
+			fileencrypt.DesDecryptFile(key + ".des", key + ".back", "des-key-");
+			Assert.Equal(File.ReadAllBytes(key), File.ReadAllBytes(key + ".back"));
 			Assert.Equal("王小明", fileencrypt.DesDecrypt(xml + ".des", "des-key-").Tables["emp"].Rows[0]["emp_name"]);
 			Assert.ThrowsAny<CryptographicException>(() => fileencrypt.DesDecrypt(xml + ".des", "wrongkey"));
+			Assert.ThrowsAny<CryptographicException>(() => fileencrypt.imageDecrypt(xml, xml + ".rc2", xml + ".bad"));
+			Assert.ThrowsAny<CryptographicException>(() => fileencrypt.imageDecrypt(xml, xml + ".rc2"));
+			// a failed decryption leaves no file open
+			foreach (string f in new[] { xml, xml + ".rc2", xml + ".bad", xml + ".des" })
+				File.Open(f, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
 			Directory.Delete(dir, true);
 		}
 
