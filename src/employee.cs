@@ -269,7 +269,7 @@ namespace netofficeCL
             // dept_code and the other properties keep their old values.
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("hj");
-            SqlParameter[] arPara,arParaTmp = new SqlParameter[8] 
+            SqlParameter[] arPara = new SqlParameter[8] 
             {
                 dr.CreateInParam("@user_id", SqlDbType.NVarChar, 16, user_id),
                 dr.CreateOutParam("@emp_no", SqlDbType.NVarChar, 5),
@@ -281,7 +281,6 @@ namespace netofficeCL
                 dr.CreateOutParam("@msg", SqlDbType.NVarChar, 100)
             
             };
-            arPara = (SqlParameter[])arParaTmp;
             dr.RunSp("class_empinfo", arPara);
             // Outputs are read by array index, so these indexes must follow the order of the array
             // above. Adding or moving a parameter shifts them. A null output comes back as DBNull
@@ -302,7 +301,7 @@ namespace netofficeCL
             dr.Database = connstr.xml2connstr("hj");
             // Set Emp_no first. This reads from "hj", while getEmpInfoBasic reads similar fields
             // from "staffdb" with a one-character msg.
-            SqlParameter[] arPara, arParaTmp = new SqlParameter[6] 
+            SqlParameter[] arPara = new SqlParameter[6] 
             {
                 
                 dr.CreateInParam("@emp_no", SqlDbType.NVarChar, 5, emp_no),
@@ -313,7 +312,6 @@ namespace netofficeCL
                 dr.CreateOutParam("@msg", SqlDbType.NVarChar, 100)
             
             };
-            arPara = (SqlParameter[])arParaTmp;
             dr.RunSp("class_empinfors", arPara);
             emp_name = arPara[1].Value.ToString();
             emp_sex = arPara[2].Value.ToString();
@@ -327,7 +325,7 @@ namespace netofficeCL
         {
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("staffdb");
-            SqlParameter[] arPara, arParaTmp = new SqlParameter[5] 
+            SqlParameter[] arPara = new SqlParameter[5] 
             {
                 
                 dr.CreateInParam("@emp_no", SqlDbType.NVarChar, 5, emp_no),
@@ -337,7 +335,6 @@ namespace netofficeCL
                 dr.CreateOutParam("@msg", SqlDbType.Char, 1)
             
             };
-            arPara = (SqlParameter[])arParaTmp;
             dr.RunSp("JNQempinfo", arPara);
             emp_name = arPara[1].Value.ToString();
             emp_sex = arPara[2].Value.ToString();
@@ -350,8 +347,7 @@ namespace netofficeCL
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("hj");
             // qtype is always "A". Set Dept_no before calling.
-            SqlParameter[] arPara, arParaTmp = new SqlParameter[2] { dr.CreateInParam("@dept_no", SqlDbType.NVarChar, 4, dept_no), dr.CreateInParam("@qtype", SqlDbType.NVarChar, 1, "A") };
-            arPara = (SqlParameter[])arParaTmp;
+            SqlParameter[] arPara = new SqlParameter[2] { dr.CreateInParam("@dept_no", SqlDbType.NVarChar, 4, dept_no), dr.CreateInParam("@qtype", SqlDbType.NVarChar, 1, "A") };
             DataTable dt = new DataTable();
             dr.dtCreate("class_fwmanager", arPara, ref dt);
             return dt;
@@ -365,7 +361,7 @@ namespace netofficeCL
             dr.Database = connstr.xml2connstr("hj");
             // Set Emp_no first. Index 0 is the only input, and indexes 1 to 14 map in order to the
             // fields assigned below.
-            SqlParameter[] arPara, arParaTmp = new SqlParameter[15] 
+            SqlParameter[] arPara = new SqlParameter[15] 
             {
                 dr.CreateInParam("@emp_no", SqlDbType.NVarChar, 5, emp_no),
                 dr.CreateOutParam("@emp_name", SqlDbType.NVarChar, 20),
@@ -383,7 +379,6 @@ namespace netofficeCL
                 dr.CreateOutParam("@ke_name", SqlDbType.NVarChar, 20),
                 dr.CreateOutParam("@msg", SqlDbType.NVarChar, 100)
             };
-            arPara = (SqlParameter[])arParaTmp;
             dr.RunSp("class_empinfoall", arPara);
             emp_name = arPara[1].Value.ToString();
             emp_sex = arPara[2].Value.ToString();
@@ -411,12 +406,11 @@ namespace netofficeCL
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("staffdb");
             // Only msg changes, and the result is left there for the caller to read.
-            SqlParameter[] arPara, arParaTmp = new SqlParameter[2] 
+            SqlParameter[] arPara = new SqlParameter[2] 
             {
                 dr.CreateInParam("@login_id", SqlDbType.VarChar, 16, login_id),
                 dr.CreateOutParam("@msg", SqlDbType.Char, 1)
             };
-            arPara = (SqlParameter[])arParaTmp;
             dr.RunSp("JNQuserinfo", arPara);
             msg = arPara[1].Value.ToString();
         }
@@ -426,11 +420,10 @@ namespace netofficeCL
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("ldmis2000");
             // Uses the dept_no field, so Dept_no must be set or loaded before this call.
-            SqlParameter[] arPara, arParaTmp = new SqlParameter[1] 
+            SqlParameter[] arPara = new SqlParameter[1] 
             {
                 dr.CreateInParam("@dept_no", SqlDbType.VarChar, 4, dept_no)
             };
-            arPara = (SqlParameter[])arParaTmp;
             DataTable dt = new DataTable();
             dr.dtCreate("JNQemptable", arPara, ref dt);
             return dt;
@@ -443,13 +436,12 @@ namespace netofficeCL
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("hj");
             // Each department code is capped at 4 characters by the parameter size.
-            SqlParameter[] arPara, arParaTemp = new SqlParameter[3] 
+            SqlParameter[] arPara = new SqlParameter[3] 
             { 
                 dr.CreateInParam("@dept1", SqlDbType.VarChar, 4, dept1),
                 dr.CreateInParam("@dept2", SqlDbType.VarChar, 4, dept2),
                 dr.CreateInParam("@dept3", SqlDbType.VarChar, 4, dept3)
             };
-            arPara = (SqlParameter[])arParaTemp;
             DataTable dt = new DataTable();
              dr.dtCreate("JNQdept3forDDL", arPara, ref dt);
              return dt;
@@ -460,12 +452,11 @@ namespace netofficeCL
         {
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("hj");
-            SqlParameter[] arPara, arParaTemp = new SqlParameter[2] 
+            SqlParameter[] arPara = new SqlParameter[2] 
             {
                 dr.CreateInParam("@emp_no", SqlDbType.NVarChar, 5, employee_no),
                 dr.CreateOutParam("@emp_name", SqlDbType.NVarChar, 20)
             };
-            arPara = (SqlParameter[])arParaTemp;
 
             dr.RunSp("JNTempno2name", arPara);
 
@@ -478,12 +469,11 @@ namespace netofficeCL
         {
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("hj");
-            SqlParameter[] arPara, arParaTemp = new SqlParameter[2] 
+            SqlParameter[] arPara = new SqlParameter[2] 
             {
                 dr.CreateInParam("@emp_no", SqlDbType.NVarChar, 5, employee_no),
                 dr.CreateOutParam("@email", SqlDbType.NVarChar, 30)
             };
-            arPara = (SqlParameter[])arParaTemp;
             dr.RunSp("JNTempno2mail", arPara);
             // Returns an empty string when @email is left null. Addresses longer than 30
             // characters are cut to the parameter size.
@@ -500,11 +490,10 @@ namespace netofficeCL
         {
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("hj");
-            SqlParameter[] arPara, arParaTemp = new SqlParameter[1]
+            SqlParameter[] arPara = new SqlParameter[1]
             {
                 dr.CreateInParam("@emp_no", SqlDbType.NVarChar, 5, employee_no)
             };
-            arPara = (SqlParameter[])arParaTemp;
             DataTable dt = new DataTable();
 
             dr.dtCreate("JNQrsforContract", arPara, ref dt);
@@ -517,13 +506,12 @@ namespace netofficeCL
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("staffdb");
             // fact_no and grade are one character each, since longer values are truncated.
-            SqlParameter[] arPara, arParaTemp = new SqlParameter[2]
+            SqlParameter[] arPara = new SqlParameter[2]
             {
                 dr.CreateInParam("@fact_no", SqlDbType.VarChar, 1, fact_no),
                 dr.CreateInParam("@grade", SqlDbType.VarChar, 1, grade)
                 
             };
-            arPara = (SqlParameter[])arParaTemp;
             DataTable dt = new DataTable();
 
             dr.dtCreate("JNQitmanager", arPara, ref dt);
@@ -541,13 +529,12 @@ namespace netofficeCL
             // Uses the "product" database and returns "" if the procedure leaves @emp_no null.
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("product");
-            SqlParameter[] arPara, arParaTemp = new SqlParameter[2]
+            SqlParameter[] arPara = new SqlParameter[2]
             {
                 dr.CreateInParam("@cust_no", SqlDbType.VarChar, 15, cust_no),
                 dr.CreateOutParam("@emp_no", SqlDbType.VarChar, 5)
                 
             };
-            arPara = (SqlParameter[])arParaTemp;
             dr.RunSp("JNQsalesfromcustomer", arPara);
             
             return arPara[1].Value.ToString();
@@ -557,14 +544,13 @@ namespace netofficeCL
         {
             runsp dr = new runsp();
             dr.Database = connstr.xml2connstr("product");
-            SqlParameter[] arPara, arParaTemp = new SqlParameter[3]
+            SqlParameter[] arPara = new SqlParameter[3]
             {
                 dr.CreateInParam("@dept_no", SqlDbType.VarChar, 4, dept_no),
                 dr.CreateInParam("@cust_no", SqlDbType.VarChar, 15, cust_no),
                 dr.CreateOutParam("@emp_sales", SqlDbType.VarChar, 5)
                 
             };
-            arPara = (SqlParameter[])arParaTemp;
             dr.RunSp("JNQsalesfromcust", arPara);
 
             return arPara[2].Value.ToString();

@@ -104,14 +104,12 @@ namespace netofficeCL
 
             // The sizes cap each value: ADO.NET truncates a longer string to the given size, so
             // cost_no keeps at most 4 characters, manual_code 1 and manual_no 15.
-            SqlParameter[] arPara, arParaTmp = new SqlParameter[3] 
+            SqlParameter[] arPara = new SqlParameter[3] 
             { 
                 dr.CreateInParam("@cost_no", SqlDbType.VarChar, 4, cost_no),
                 dr.CreateInParam("@manual_code", SqlDbType.VarChar, 1, manual_code),
                 dr.CreateInParam("@manual_no", SqlDbType.VarChar, 15, manual_no)
             };
-            // This cast only copies the reference, so arPara and arParaTmp are the same array.
-            arPara = (SqlParameter[])arParaTmp;
             // The table is filled through ref by class_manual_no; the call does not build a new
             // table here.
             dr.dtCreate("class_manual_no", arPara, ref dt);
