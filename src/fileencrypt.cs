@@ -148,12 +148,9 @@ namespace netofficeCL
 			DataSet dataSet = new DataSet();
 			try 
 			{  
-				string inpath     = picpath;
-				using FileStream picfile = new FileStream(inpath, FileMode.Open, FileAccess.Read); 
+				using FileStream picfile = new FileStream(picpath, FileMode.Open, FileAccess.Read); 
 				//用Open文件模式从文件中读
-				string sourcefilepath  = xmlpath;
-
-				using FileStream sourceFilefs = File.Open(sourcefilepath, FileMode.Open, FileAccess.Read); 
+				using FileStream sourceFilefs = File.Open(xmlpath, FileMode.Open, FileAccess.Read); 
 				//用密钥文件生成密钥和初始化向量
 				byte[] key    = new byte[16]; 
 				byte[] iv     = new byte[8]; 
@@ -188,18 +185,18 @@ namespace netofficeCL
 		public static void DesEncryptFile(string m_InFilePath,string m_OutFilePath,string strEncrKey)
 		{
 
-			Byte[] iv = null;
+			Byte[] key = null;
 			Byte[] DES_IV = new Byte[8]{0x12, 0x34, 0x56, 0x78, 0x90, 0xAB, 0xCD, 0xEF};
 			try
 			{
-				iv = System.Text.Encoding.UTF8.GetBytes(strEncrKey.Substring(0,8));
+				key = System.Text.Encoding.UTF8.GetBytes(strEncrKey.Substring(0,8));
 
 				DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
 				
 				Byte[] PasswordByteA = File.ReadAllBytes(m_InFilePath);
 				MemoryStream ms = new MemoryStream();
 				//使用流将内存中的数据写入内存
-				CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateEncryptor(iv, DES_IV), CryptoStreamMode.Write);
+				CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateEncryptor(key, DES_IV), CryptoStreamMode.Write);
 				cs.Write(PasswordByteA, 0, PasswordByteA.Length);
 			 
 				cs.FlushFinalBlock();
@@ -229,11 +226,11 @@ namespace netofficeCL
 			DataSet dataSet = new DataSet();
 		//解密时将加密字符串转换成内存数据
 
-			Byte[] iv = null;
+			Byte[] key = null;
 			Byte[] DES_IV = new Byte[8]{0x12, 0x34, 0x56, 0x78, 0x90, 0xAB, 0xCD, 0xEF};
 			try
 			{
-				iv = System.Text.Encoding.UTF8.GetBytes(sDecrKey.Substring(0,8));
+				key = System.Text.Encoding.UTF8.GetBytes(sDecrKey.Substring(0,8));
 
 				using StreamReader sr = new StreamReader(m_InFilePath, System.Text.Encoding.Default);
 				string StrFile = sr.ReadToEnd();  
@@ -242,7 +239,7 @@ namespace netofficeCL
 				DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
 				byte[] PasswordByteB = Convert.FromBase64String(StrFile);
 				MemoryStream ms = new MemoryStream();
-				CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateDecryptor(iv, DES_IV), CryptoStreamMode.Write);
+				CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateDecryptor(key, DES_IV), CryptoStreamMode.Write);
 				cs.Write(PasswordByteB, 0, PasswordByteB.Length);  
 				cs.FlushFinalBlock();
 				ms.Position = 0;
@@ -271,11 +268,11 @@ namespace netofficeCL
 		public static void DesDecryptFile(string m_InFilePath,string m_OutFilePath,string sDecrKey)
 		{
 
-			Byte[] iv = null;
+			Byte[] key = null;
 			Byte[] DES_IV = new Byte[8]{0x12, 0x34, 0x56, 0x78, 0x90, 0xAB, 0xCD, 0xEF};
 			try
 			{
-				iv = System.Text.Encoding.UTF8.GetBytes(sDecrKey.Substring(0,8));
+				key = System.Text.Encoding.UTF8.GetBytes(sDecrKey.Substring(0,8));
 
 				using StreamReader sr = new StreamReader(m_InFilePath,System.Text.Encoding.Default);
 				string StrFile = sr.ReadToEnd();  
@@ -284,7 +281,7 @@ namespace netofficeCL
 				DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
 				byte[] PasswordByteB = Convert.FromBase64String(StrFile);
 				MemoryStream ms = new MemoryStream();
-				CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateDecryptor(iv, DES_IV), CryptoStreamMode.Write);
+				CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateDecryptor(key, DES_IV), CryptoStreamMode.Write);
 				cs.Write(PasswordByteB, 0, PasswordByteB.Length);			
 			
 				cs.FlushFinalBlock();
