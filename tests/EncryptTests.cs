@@ -6,7 +6,7 @@ using Xunit;
 
 namespace netofficeCL.Tests
 {
-	// issue 2: the jobs that need no database
+	// the jobs that need no database
 	public class EncryptTests
 	{
 		const string Text = "a b&c=中文 測試";

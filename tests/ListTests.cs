@@ -5,7 +5,7 @@ using static netofficeCL.Tests.StandIn;
 
 namespace netofficeCL.Tests
 {
-	// issue 4: menus, workflow, materials, import declarations, products and autocomplete through the stand-in
+	// menus, workflow, materials, import declarations, products and autocomplete through the stand-in
 	[Collection("sqlserver")]
 	public class ListTests
 	{

@@ -5,7 +5,7 @@ using static netofficeCL.Tests.StandIn;
 
 namespace netofficeCL.Tests
 {
-	// issue 5: paged queries and table layouts through the stand-in
+	// paged queries and table layouts through the stand-in
 	[Collection("sqlserver")]
 	public class PagingTests
 	{

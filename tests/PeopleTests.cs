@@ -6,7 +6,7 @@ using static netofficeCL.Tests.StandIn;
 
 namespace netofficeCL.Tests
 {
-	// issue 3: users, employees and customers through the stand-in
+	// users, employees and customers through the stand-in
 	[Collection("sqlserver")]
 	public class PeopleTests
 	{

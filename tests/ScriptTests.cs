@@ -39,7 +39,7 @@ namespace netofficeCL.Tests
 		}
 	}
 
-	// issue 2: the script helpers on a real page, rendered in-process
+	// the script helpers on a real page, rendered in-process
 	public class ScriptTests
 	{
 		static readonly PageHost host = CreateHost();
